@@ -1,0 +1,9 @@
+namespace CB.Common.Kofax {
+    /// <summary>
+    /// The first letters must stay unique, because the host is saved and recognised by its initial
+    /// alone.
+    /// </summary>
+    enum KfxApplication {
+        Capture, OldCapture, Express, TotalAgility
+    }
+}
