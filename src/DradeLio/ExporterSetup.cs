@@ -89,6 +89,14 @@ namespace DradeLio
 			Tif
 		}
 		/// <summary>
+		/// The TIFF formats that the export names, compared with TifFormat.
+		/// </summary>
+		internal static class TifImageFormat
+		{
+			internal const int Undefined = -1;
+			internal const int TiffUnc = 2;
+		}
+		/// <summary>
 		/// Its Id is the prefix under which all settings are stored in CustomProperties.
 		/// </summary>
 		internal static ExporterInfo Exporter = new ExporterInfo( "IBMOnDemand", "IBM CMOD for Kofax Capture" );

@@ -1,4 +1,4 @@
-namespace CB.Common {
+namespace GALRANIA.Common {
     /// <summary>
     /// None means no usable license and Eval means evaluation; the letters are the license levels,
     /// and K is the one given to Capture and TotalAgility.

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using Kofax.ReleaseLib;
 
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IKfxReleaseScript {
         /// <summary>

@@ -1,4 +1,4 @@
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     /// <summary>
     /// The first letters must stay unique, because the host is saved and recognised by its initial
     /// alone.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     /// <summary>
     /// Releases the wrapped COM object completely on Dispose; a second call does nothing.
     /// </summary>

@@ -1,6 +1,6 @@
 using System;
 
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     class KfxImageFileFormat {
         internal readonly string Name;
         internal readonly int ImageFormat;

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using Microsoft.Win32;
 
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     /// <summary>
     /// One implementation per host product; each one decides in its constructor whether the product
     /// is installed and which license level it grants.

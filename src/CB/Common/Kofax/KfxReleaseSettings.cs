@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Kofax.ReleaseLib;
 
-namespace CB.Common.Kofax {
+namespace GALRANIA.Common.Kofax {
     class KfxIndexValue
     {
         internal string Name { get; private set; }
@@ -223,6 +223,26 @@ namespace CB.Common.Kofax {
             }
             // A null order gives an empty array; fields without a value get "".
             return indexFieldOrder == null ? new KfxIndexValue[0] : indexFieldOrder.Select(indexFieldName => new KfxIndexValue(indexFieldName, indexFieldValues.ContainsKey(indexFieldName) ? indexFieldValues[indexFieldName] : "")).ToArray();
+        }
+
+        /// <summary>
+        /// The index fields of the setup data, their ids being the FieldIDs; null at release time,
+        /// when there is no setup data.
+        /// </summary>
+        internal KfxIndexField[] DocumentIndexFields {
+            get {
+                if (Settings == null) {
+                    return null;
+                }
+                var fields = new List<KfxIndexField>();
+                using(var enumerator = new ComEnumerator(Settings.IndexFields)) {
+                    while(enumerator.MoveNext()) {
+                        fields.Add(new KfxIndexField((IIndexField)enumerator.Current, false));
+                    }
+                }
+
+                return fields.ToArray();
+            }
         }
 
         internal Value[] DocumentIndexValues {

@@ -1,6 +1,6 @@
 using System;
 
-namespace CB.Common.PdfLib
+namespace GALRANIA.Common.PdfLib
 {
     /// <summary>
     /// Holds one PDF object: either raw bytes with the offset of its stream, or a plain integer
