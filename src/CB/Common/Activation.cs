@@ -56,17 +56,14 @@ namespace GALRANIA.Common {
             return granted;
         }
 
-        /// <returns>whether the server deactivated the connector; Deactivated is raised then</returns>
+        /// <returns>whether the server deactivated the connector (its answer's level is None then);
+        /// Deactivated is raised then</returns>
         internal bool Deactivate() {
-            LicenseAnswer answer = LicenseServerClient.Deactivate(m_Exporter.Id, Utilities.ComputerId());
-            Message = answer.Message;
-            if (answer.Granted) {
-                LicenseLevel = CbLicenseLevel.None;
-                if (Deactivated != null) {
-                    Deactivated(this, EventArgs.Empty);
-                }
+            bool granted = Take(LicenseServerClient.Deactivate(m_Exporter.Id, Utilities.ComputerId()));
+            if (granted && Deactivated != null) {
+                Deactivated(this, EventArgs.Empty);
             }
-            return answer.Granted;
+            return granted;
         }
 
         private bool Take(LicenseAnswer answer) {
