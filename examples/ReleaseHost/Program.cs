@@ -19,12 +19,16 @@ namespace ReleaseHost
                     Setup(args[1]);
                     return 0;
                 case "action":
-                    if (args.Length == 3)
+                    if (args.Length >= 3)
                     {
+                        // One administration session: each action in turn to the same loaded connector.
                         var setup = new ExporterSetup { SetupData = new ReleaseSetupData(args[1]) };
-                        var action = (KfxActionValue)Enum.Parse(typeof(KfxActionValue), args[2]);
-                        string data1 = string.Empty, data2 = string.Empty;
-                        Console.WriteLine("ActionEvent: " + setup.ActionEvent(ref action, ref data1, ref data2));
+                        foreach (string name in args.Skip(2))
+                        {
+                            var action = (KfxActionValue)Enum.Parse(typeof(KfxActionValue), name);
+                            string data1 = string.Empty, data2 = string.Empty;
+                            Console.WriteLine("ActionEvent: " + setup.ActionEvent(ref action, ref data1, ref data2));
+                        }
                         return 0;
                     }
                     break;
@@ -32,7 +36,7 @@ namespace ReleaseHost
                     Release(args[1], args.Skip(2).ToArray());
                     return 0;
             }
-            Console.Error.WriteLine("usage: ReleaseHost setup BATCHCLASS | action BATCHCLASS KFX_REL_... | release BATCHCLASS image-file;Field=Value;... ...");
+            Console.Error.WriteLine("usage: ReleaseHost setup BATCHCLASS | action BATCHCLASS KFX_REL_... ... | release BATCHCLASS image-file;Field=Value;... ...");
             return 2;
         }
 
