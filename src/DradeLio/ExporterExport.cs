@@ -199,9 +199,9 @@ namespace DradeLio
             {
                 using (var settings = new ExporterSettings(DocumentData, true))
                 {
-                    // close ARD (index) file (if batch import)
+                    // close ARD (index) file (if batch import, or left open by a failed document)
                     //
-                    if (settings.ArdPerBatch)
+                    if (settings.ArdPerBatch || !m_ExportSucceeded)
                     {
                         CloseArd(m_ExportSucceeded);
                     }

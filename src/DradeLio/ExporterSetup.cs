@@ -323,6 +323,7 @@ namespace DradeLio
 						break;
 					case ImageFileType.Tif:
 						Settings.ImageFilePath = this.ImageFilePath;
+						Settings.KofaxPDFReleaseScriptEnabled = false;
 						break;
 				}
 			}
@@ -362,9 +363,11 @@ namespace DradeLio
 				this.FieldMapping = dlg.FieldMapping;
 				this.DeleteImported = dlg.DeleteImported;
 				this.DeleteFirstPage = dlg.DeleteFirstPage;
+				dlg.Dispose();
 				this.Save();
 				return true;
 			}
+			dlg.Dispose();
 			return false;
 		}
 		internal KfxReturnValue ActionEvent( KfxActionValue actionId, string str1, string str2 )

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using GALRANIA.Common;
 using GALRANIA.Common.Kofax;
 using Kofax.ReleaseLib;
@@ -59,7 +61,22 @@ namespace DradeLio.Tests
                     Assert.Equal("GROUP_FILENAME:/cmod/import/" + ard + ".tif", File.ReadAllLines(ind).Last());
                     Assert.True(File.Exists(Path.Combine(host.ImageFolder, ard + ".tif")));
                 }
+
+                // A document that fails after its ARD was opened leaves no index file open.
+                Assert.Equal(new[] { ERROR, OK }, host.Release(host.Document(3, "1003", Path.Combine(host.Folder, "missing.tif"))));
+                Assert.Equal(2, Directory.GetFiles(host.IndexFolder, "*.ind").Length);
+                Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd").Select(ReadLink), link => link.StartsWith(host.IndexFolder));
             }
+        }
+
+        [DllImport("libc", EntryPoint = "readlink")]
+        static extern int ReadLink(string path, byte[] buffer, int size);
+
+        static string ReadLink(string path)
+        {
+            var buffer = new byte[4096];
+            int length = ReadLink(path, buffer, buffer.Length);
+            return length < 0 ? string.Empty : Encoding.UTF8.GetString(buffer, 0, length);
         }
 
         [Fact]

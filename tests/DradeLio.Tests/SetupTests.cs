@@ -13,6 +13,7 @@ namespace DradeLio.Tests
         {
             using (var host = new Host())
             {
+                host.SaveTiffSetup(s => s.FileType = ExporterSettings.ImageFileType.Pdf);
                 ExporterSettings saved = host.SaveTiffSetup(s => { s.ArdPerBatch = false; s.DeleteImported = true; s.DeleteFirstPage = true; });
 
                 ExporterSettings read = host.Setup();
@@ -26,7 +27,8 @@ namespace DradeLio.Tests
                 ReleaseSetupData data = read.Settings;
                 Assert.Equal(saved.Caller.ToString().Substring(0, 1), data.Password);
                 Assert.Equal(new[] { "Account>ACCT", "Customer>CUST" }, data.Links.Select(l => l.Source + ">" + l.Destination));
-                Assert.Equal(new object[] { host.ImageFolder, "", "", 1 }, new object[] { data.ImageFilePath, data.KofaxPDFPath, data.TextFilePath, data.SkipFirstPage });
+                Assert.Equal(new object[] { host.ImageFolder, "", "", 1, false },
+                    new object[] { data.ImageFilePath, data.KofaxPDFPath, data.TextFilePath, data.SkipFirstPage, data.KofaxPDFReleaseScriptEnabled });
             }
         }
 

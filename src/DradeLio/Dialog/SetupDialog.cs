@@ -250,8 +250,7 @@ namespace DradeLio.Dialog
 		void btnMappingAdd_Click(object sender, EventArgs e)
 		{
 			// Add passes -1 as the index, where Modify passes the selected one.
-			IndexFieldMappingDialog indexFieldMappingDialog = new IndexFieldMappingDialog(m_KofaxFields, FieldMapping, -1);
-
+			using (IndexFieldMappingDialog indexFieldMappingDialog = new IndexFieldMappingDialog(m_KofaxFields, FieldMapping, -1))
 			if (DialogResult.OK == indexFieldMappingDialog.ShowDialog())
 			{
 				IndexFieldMapping indexFieldMapping = indexFieldMappingDialog.IndexFieldMapping;
@@ -267,8 +266,7 @@ namespace DradeLio.Dialog
 		{
 			if (null != lstMapping.SelectedItem)
 			{
-				IndexFieldMappingDialog indexFieldMappingDialog = new IndexFieldMappingDialog(m_KofaxFields, FieldMapping, lstMapping.SelectedIndex);
-
+				using (IndexFieldMappingDialog indexFieldMappingDialog = new IndexFieldMappingDialog(m_KofaxFields, FieldMapping, lstMapping.SelectedIndex))
 				if (DialogResult.OK == indexFieldMappingDialog.ShowDialog())
 				{
 					// Replaces the entry at the same index, so the mapping order is kept.
