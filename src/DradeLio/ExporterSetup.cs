@@ -165,13 +165,13 @@ namespace DradeLio
 							this.Application = reader.ReadString( "Application" );
 							this.CodePage = reader.ReadInt32( "CodePage" );
 							List<IndexFieldMapping> indexFieldMapping = new List<IndexFieldMapping>();
-							int ic = reader.ReadInt32( "FieldMappingCount" );
-							for( int i = 0; i < ic; ++i )
+							int fieldMappingCount = reader.ReadInt32( "FieldMappingCount" );
+							for( int i = 0; i < fieldMappingCount; ++i )
 							try
 							{
 								indexFieldMapping.Add( new IndexFieldMapping( reader, "FieldMapping." + i.ToString(), kfxFields ) );
 							}
-							catch( Exception ex )
+							catch( Exception )
 							{
 							}
 							this.FieldMapping = indexFieldMapping.ToArray();
@@ -190,13 +190,13 @@ namespace DradeLio
 							this.Application = reader.ReadString( "Application" );
 							this.CodePage = reader.ReadInt32( "CodePage" );
 							List<IndexFieldMapping> indexFieldMappingV2 = new List<IndexFieldMapping>();
-							int ic2 = reader.ReadInt32( "FieldMappingCount" );
-							for( int i = 0; i < ic2; ++i )
+							int fieldMappingCountV2 = reader.ReadInt32( "FieldMappingCount" );
+							for( int i = 0; i < fieldMappingCountV2; ++i )
 							try
 							{
 								indexFieldMappingV2.Add( new IndexFieldMapping( reader, "FieldMapping." + i.ToString(), kfxFields ) );
 							}
-							catch( Exception ex )
+							catch( Exception )
 							{
 							}
 							this.FieldMapping = indexFieldMappingV2.ToArray();
@@ -215,13 +215,13 @@ namespace DradeLio
 							this.Application = reader.ReadString( "Application" );
 							this.CodePage = reader.ReadInt32( "CodePage" );
 							List<IndexFieldMapping> indexFieldMappingV3 = new List<IndexFieldMapping>();
-							int ic3 = reader.ReadInt32( "FieldMappingCount" );
-							for( int i = 0; i < ic3; ++i )
+							int fieldMappingCountV3 = reader.ReadInt32( "FieldMappingCount" );
+							for( int i = 0; i < fieldMappingCountV3; ++i )
 							try
 							{
 								indexFieldMappingV3.Add( new IndexFieldMapping( reader, "FieldMapping." + i.ToString(), kfxFields ) );
 							}
-							catch( Exception ex )
+							catch( Exception )
 							{
 							}
 							this.FieldMapping = indexFieldMappingV3.ToArray();
@@ -240,13 +240,13 @@ namespace DradeLio
 							this.Application = reader.ReadString( "Application" );
 							this.CodePage = reader.ReadInt32( "CodePage" );
 							List<IndexFieldMapping> indexFieldMappingV4 = new List<IndexFieldMapping>();
-							int ic4 = reader.ReadInt32( "FieldMappingCount" );
-							for( int i = 0; i < ic4; ++i )
+							int fieldMappingCountV4 = reader.ReadInt32( "FieldMappingCount" );
+							for( int i = 0; i < fieldMappingCountV4; ++i )
 							try
 							{
 								indexFieldMappingV4.Add( new IndexFieldMapping( reader, "FieldMapping." + i.ToString(), kfxFields ) );
 							}
-							catch( Exception ex )
+							catch( Exception )
 							{
 							}
 							this.FieldMapping = indexFieldMappingV4.ToArray();
