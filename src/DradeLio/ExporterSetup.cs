@@ -110,9 +110,9 @@ namespace DradeLio
 		internal string FileExtension = string.Empty;
 		internal bool ArdPerBatch = true;
 		/// <summary>
-		/// -1 is the value used when no TIFF format has been chosen.
+		/// TifImageFormat.Undefined until a TIFF format has been chosen.
 		/// </summary>
-		internal int TifFormat = -1;
+		internal int TifFormat = TifImageFormat.Undefined;
 		internal string ImageFilePath = string.Empty;
 		internal string IndexFilePath = string.Empty;
 		internal string ServerImportPath = string.Empty;
@@ -265,7 +265,7 @@ namespace DradeLio
 					this.FileType = ImageFileType.Pdf;
 					this.FileExtension = "out";
 					this.ArdPerBatch = true;
-					this.TifFormat = -1;
+					this.TifFormat = TifImageFormat.Undefined;
 					this.ImageFilePath = string.Empty;
 					this.IndexFilePath = string.Empty;
 					this.ServerImportPath = string.Empty;

@@ -97,11 +97,11 @@ namespace DradeLio.Dialog
 				if (0 <= lstTifFormat.SelectedIndex)
 					return ((KfxImageFileFormat)lstTifFormat.SelectedItem).ImageFormat;
 
-				return -1;
+				return ExporterSettings.TifImageFormat.Undefined;
 			}
 			set
 			{
-				if (-1 != value)
+				if (ExporterSettings.TifImageFormat.Undefined != value)
 				{
 					SelectTifFormat(value);
 				}
@@ -433,7 +433,7 @@ namespace DradeLio.Dialog
 				throw new Exception("The index files folder is not defined.");
 			}
 
-			if (ExporterSettings.ImageFileType.Tif == FileType && -1 == TifFormat)
+			if (ExporterSettings.ImageFileType.Tif == FileType && ExporterSettings.TifImageFormat.Undefined == TifFormat)
 			{
 				lstTifFormat.Focus();
 				throw new Exception("The tiff format is not defined.");
