@@ -452,7 +452,7 @@ namespace DradeLio
 				}
 		}
 	}
-	[/** Runtime COM exposure */ComVisible( true ), Guid( "9F87ADDF-8E51-4368-A008-705D7FE43B2F" ), ProgId( "DradeLio.Setup" ), ClassInterface( ClassInterfaceType.None )]
+	[ComVisible( true ), Guid( "9F87ADDF-8E51-4368-A008-705D7FE43B2F" ), ProgId( "DradeLio.Setup" ), ClassInterface( ClassInterfaceType.None )]
 	public class ExporterSetup
         : 
         IKfxReleaseSetupScript, IDisposable
@@ -475,7 +475,7 @@ namespace DradeLio
 				System.Runtime.InteropServices.Marshal.FinalReleaseComObject( SetupData.CustomProperties );
 				System.Runtime.InteropServices.Marshal.FinalReleaseComObject( SetupData.IndexFields );
 				System.Runtime.InteropServices.Marshal.FinalReleaseComObject( SetupData.Links );
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject( ((Kofax.ReleaseLib.IReleaseSetupData)(SetupData)) );
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject( SetupData );
 				SetupData = null;
 			}
 		}

@@ -182,7 +182,7 @@ namespace DradeLio.Dialog
 		internal IndexFieldMapping[] FieldMapping
 		{
 			// Returns a new array in list order.
-			get { return (from n in lstMapping.Items.Cast<IndexFieldMapping>() select n).ToArray(); }
+			get { return lstMapping.Items.Cast<IndexFieldMapping>().ToArray(); }
 			set
 			{
 				lstMapping.Items.Clear();
